@@ -1,0 +1,9 @@
+namespace iGUI
+{
+    /// <summary>
+    /// A container type that iGUIRoot.isContainer names.
+    /// </summary>
+    public class iGUITabPanel : iGUIContainer
+    {
+    }
+}
