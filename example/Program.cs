@@ -14,8 +14,12 @@ static class Program
         root.variableName = "mainMenu";
         root.codeFilePath = "Assets/iGUICode_MainMenu.cs";
         menu.AddComponent<iGUICode_MainMenu>();
-        addElement<iGUIButton>(menu, "playButton", new Rect(0.5f, 0.4f, 200f, 50f), "Play");
-        addElement<iGUILabel>(menu, "titleLabel", new Rect(0.5f, 0.1f, 0.5f, 40f), "Main menu");
+        iGUIButton play = root.addElement<iGUIButton>("playButton");
+        play.setPositionAndSize(new Rect(0.5f, 0.4f, 200f, 50f));
+        play.label.text = "Play";
+        iGUILabel title = root.addElement<iGUILabel>("titleLabel");
+        title.setPositionAndSize(new Rect(0.5f, 0.1f, 0.5f, 40f));
+        title.label.text = "Main menu";
 
         step("start");
         step("click on Play", Host.MouseEvent(EventType.MouseDown, 512f, 312f), Host.MouseEvent(EventType.MouseUp, 512f, 312f));
@@ -31,21 +35,6 @@ static class Program
         Screen.width = 800;
         Screen.height = 600;
         step("screen resized to 800x600");
-    }
-
-    /// <summary>
-    /// Makes an element as the editor does: a child object of the root, its style from the skin.
-    /// </summary>
-    static T addElement<T>(GameObject parent, string name, Rect positionAndSize, string text) where T : iGUIElement
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        T element = child.AddComponent<T>();
-        element.variableName = name;
-        element.positionAndSize = positionAndSize;
-        element.label.text = text;
-        element.onCreate();
-        return element;
     }
 
     static void step(string name, params Event[] events)

@@ -70,17 +70,16 @@ namespace UnityEngine
             Event.current = new Event();
         }
 
-        /// <summary>A mouse event at a GUI point (pixels from the top left); the mouse moves there.</summary>
+        /// <summary>An event with the mouse at a screen point, in pixels from the top left.</summary>
         public static Event MouseEvent(EventType type, float x, float y)
         {
-            Input.mousePosition = new Vector3(x, Screen.height - y, 0f);
-            return MouseEvent(type);
+            return new Event { type = type, mousePosition = new Vector2(x, y) };
         }
 
         /// <summary>An event at the current mouse position.</summary>
         public static Event MouseEvent(EventType type)
         {
-            return new Event { type = type, mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) };
+            return MouseEvent(type, Input.mousePosition.x, Screen.height - Input.mousePosition.y);
         }
 
         public static void Frame(params Event[] events)
@@ -90,7 +89,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Awake on new behaviours, Update, then OnGUI for each event (by default Layout
-        /// then Repaint), the coroutines and level loads stepped once, and the clock advanced.
+        /// then Repaint; the mouse moves to each event's position), the coroutines and level loads stepped once, and the clock advanced.
         /// In edit mode only behaviours marked ExecuteInEditMode run.
         /// </summary>
         public static void Frame(float seconds, params Event[] events)
@@ -112,6 +111,7 @@ namespace UnityEngine
             foreach (Event e in events)
             {
                 Event.current = e;
+                Input.mousePosition = new Vector3(e.screenPosition.x, Screen.height - e.screenPosition.y, 0f);
                 foreach (MonoBehaviour b in behaviours)
                 {
                     GUI.matrix = Matrix4x4.identity;

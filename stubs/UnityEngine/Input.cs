@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Event
     {
-        Vector2 screenPosition;
+        internal Vector2 screenPosition;
 
         public static Event current = new Event();
 
