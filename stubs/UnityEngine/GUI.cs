@@ -150,6 +150,7 @@ namespace UnityEngine
         internal static string nextControlName = "";
         /// <summary>Window ids from back to front.</summary>
         internal static List<int> windowOrder = new List<int>();
+        internal static List<PendingWindow> pendingWindows = new List<PendingWindow>();
 
         public static int depth;
         public static Matrix4x4 matrix = Matrix4x4.identity;
@@ -200,25 +201,50 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>Runs the window function with the window's rect as the origin.</summary>
+        /// <summary>
+        /// Queues the window; after the OnGUI calls of the event the host runs the window functions
+        /// with the window's rect as the origin.
+        /// </summary>
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
         {
-            Host.record("Window", clientRect, text);
+            pendingWindows.Add(new PendingWindow { id = id, rect = clientRect, func = func, text = text, matrix = matrix, origin = origin });
             if (!windowOrder.Contains(id))
             {
                 windowOrder.Add(id);
             }
-            Vector2 outer = origin;
-            origin = outer + new Vector2(clientRect.x, clientRect.y);
-            try
-            {
-                func(id);
-            }
-            finally
-            {
-                origin = outer;
-            }
             return clientRect;
+        }
+
+        /// <summary>
+        /// Runs the queued windows: from back to front on Repaint, so the front one is drawn last,
+        /// and from front to back for input, so the front one takes it first.
+        /// </summary>
+        internal static void runWindows()
+        {
+            List<PendingWindow> windows = pendingWindows.OrderBy(w => windowOrder.IndexOf(w.id)).ToList();
+            pendingWindows.Clear();
+            if (Event.current.type != EventType.Repaint)
+            {
+                windows.Reverse();
+            }
+            foreach (PendingWindow w in windows)
+            {
+                matrix = w.matrix;
+                origin = w.origin;
+                Host.record("Window", w.rect, w.text);
+                origin = w.origin + new Vector2(w.rect.x, w.rect.y);
+                w.func(w.id);
+            }
+        }
+
+        internal class PendingWindow
+        {
+            public int id;
+            public Rect rect;
+            public WindowFunction func;
+            public string text;
+            public Matrix4x4 matrix;
+            public Vector2 origin;
         }
 
         public static void BringWindowToFront(int windowID)

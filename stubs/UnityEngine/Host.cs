@@ -65,6 +65,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup = 0f;
             GUI.skin = null;
             GUI.windowOrder.Clear();
+            GUI.pendingWindows.Clear();
             GUIUtility.stateObjects.Clear();
             GUIUtility.keyboardControl = 0;
             Event.current = new Event();
@@ -89,7 +90,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Awake on new behaviours, Update, then OnGUI for each event (by default Layout
-        /// then Repaint; the mouse moves to each event's position), the coroutines and level loads stepped once, and the clock advanced.
+        /// then Repaint; the mouse moves to each event's position) and the windows, the coroutines and level loads stepped once, and the clock advanced.
         /// In edit mode only behaviours marked ExecuteInEditMode run.
         /// </summary>
         public static void Frame(float seconds, params Event[] events)
@@ -121,6 +122,7 @@ namespace UnityEngine
                     GUIUtility.lastControlID = 0;
                     send(b, "OnGUI");
                 }
+                GUI.runWindows();
             }
             foreach (IEnumerator routine in coroutines.ToArray())
             {
