@@ -422,11 +422,18 @@ namespace iGUI
             drawItems();
         }
 
+        /// <summary>
+        /// Draws the items; one destroyed since the items were fetched (deleted in the editor) is
+        /// skipped.
+        /// </summary>
         protected void drawItems()
         {
             foreach (iGUIElement item in items.ToArray())
             {
-                item.draw();
+                if (item != null)
+                {
+                    item.draw();
+                }
             }
         }
 
