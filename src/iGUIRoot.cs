@@ -2070,8 +2070,8 @@ namespace iGUI
                     }
                 }
                 // The rect is computed only on Repaint and reused for the other events.
-                mouseCursorRect.x += mousePositionGUI2D.x;
-                mouseCursorRect.y += mousePositionGUI2D.y;
+                mouseCursorRect.x += mousePositionGUI2DUnscaled.x;
+                mouseCursorRect.y += mousePositionGUI2DUnscaled.y;
             }
             GUI.DrawTexture(mouseCursorRect, mouseCursor, mouseCursorScaleMode, true, mouseCursorAspectRatio);
         }

@@ -120,6 +120,17 @@ public class TooltipTests
     }
 
     [Fact]
+    public void theCursorStaysAtTheMouseUnderTheDpiScale()
+    {
+        root.dpiScale = 2f;
+        root.mouseCursor = new Texture2D(32, 32) { name = "cursor" };
+        root.cursorTipOffset = new Vector2(16f, 16f);
+        hover(300f, 200f, 0.1f);
+
+        Assert.Equal(new Rect(268f, 168f, 64f, 64f), Scene.drawn("cursor").Last().rect);
+    }
+
+    [Fact]
     public void touchDevicesKeepTheNativeCursor()
     {
         Application.platform = RuntimePlatform.Android;
