@@ -147,7 +147,6 @@ namespace UnityEngine
 
         /// <summary>Origin of the window being drawn, in the coordinates outside it.</summary>
         internal static Vector2 origin;
-        internal static string nextControlName = "";
         /// <summary>Window ids from back to front.</summary>
         internal static List<int> windowOrder = new List<int>();
         internal static List<PendingWindow> pendingWindows = new List<PendingWindow>();
@@ -264,9 +263,9 @@ namespace UnityEngine
             Host.record("DrawTexture", position, image.name);
         }
 
+        /// <summary>The stand-in has no focus by name, so the name is not kept.</summary>
         public static void SetNextControlName(string name)
         {
-            nextControlName = name;
         }
     }
 
@@ -291,7 +290,6 @@ namespace UnityEngine
 
         public static int GetControlID(int hint, FocusType focus)
         {
-            GUI.nextControlName = "";
             return ++lastControlID;
         }
 
