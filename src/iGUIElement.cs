@@ -424,10 +424,11 @@ namespace iGUI
 
         /// <summary>
         /// Draws the items; one destroyed since the items were fetched (deleted in the editor) is
-        /// skipped.
+        /// dropped from them.
         /// </summary>
         protected void drawItems()
         {
+            items.RemoveAll(item => item == null);
             foreach (iGUIElement item in items.ToArray())
             {
                 if (item != null)

@@ -28,7 +28,10 @@ namespace iGUI
 
         protected override void drawSelf()
         {
-            iGUIRoot.applyImageScaleMode(style, new Vector2(image.width, image.height), rect, scaleMode);
+            if (image != null)
+            {
+                iGUIRoot.applyImageScaleMode(style, new Vector2(image.width, image.height), rect, scaleMode);
+            }
             label.image = image;
             base.drawSelf();
         }

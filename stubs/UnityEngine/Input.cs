@@ -121,10 +121,13 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>The editor's asset lookup; the stand-in has no asset database.</summary>
+        /// <summary>
+        /// The editor's asset lookup. The framework's editor art is missing: asked for a Texture2D,
+        /// the stand-in gives a blank placeholder named after the asset path.
+        /// </summary>
         public static Object LoadAssetAtPath(string assetPath, Type type)
         {
-            return null;
+            return type == typeof(Texture2D) ? new Texture2D(1, 1) { name = assetPath } : null;
         }
     }
 

@@ -81,6 +81,7 @@ public class EditorTests
         Assert.Same(button, iGUIRoot._activeElement);
         Assert.Equal(new Rect(150f, 120f, 200f, 50f), button.positionAndSize);
         Assert.Equal(new Rect(150f, 120f, 200f, 50f), Scene.drawn("Play").Last().rect);
+        Assert.Equal(new Rect(150f, 120f, 200f, 50f), Scene.drawn("playButton").Last().rect);
 
         log.Clear();
         key(KeyCode.Delete);
@@ -90,7 +91,12 @@ public class EditorTests
         Assert.Equal(new[] { "undo 1", "active testMenu" }, log.Where(l => !l.StartsWith("cursor")));
         Assert.True(button == null);
         Assert.Empty(Scene.drawn("Play"));
+        Assert.Empty(Scene.drawn("playButton"));
         Assert.False(root == null);
+
+        log.Clear();
+        mouse(EventType.MouseDown, 250f, 145f);
+        Assert.Equal("active testMenu", log.First(l => l.StartsWith("active")));
     }
 
     [Fact]

@@ -23,6 +23,18 @@ public class UtilityTests
     }
 
     [Fact]
+    public void anImageWithoutATextureIsDrawnWithTheRestOfTheTree()
+    {
+        Scene.add<iGUIImage>(root, "blank", new Rect(100f, 100f, 100f, 100f), "blank");
+        Scene.add<iGUILabel>(root, "caption", new Rect(100f, 300f, 200f, 40f), "caption");
+        Host.Frame();
+
+        Assert.Empty(Host.errors);
+        Assert.Equal(new Rect(100f, 100f, 100f, 100f), Scene.drawn("blank")[0].rect);
+        Assert.Equal(new Rect(100f, 300f, 200f, 40f), Scene.drawn("caption")[0].rect);
+    }
+
+    [Fact]
     public void anImageClicksWithItsOwnDistance()
     {
         List<iGUIElement> clicks = new List<iGUIElement>();
@@ -106,12 +118,12 @@ public class UtilityTests
     }
 
     [Fact]
-    public void withoutArtTexturesAreNullAndTheFolderFallsBack()
+    public void theEditorArtIsLoadedFromTheFolderThatFallsBack()
     {
         Application.dataPath = "";
 
         Assert.Equal("iGUI", iGUIRoot.getiGUIFolder());
-        Assert.Null(iGUIRoot.getTexture("snapFrame"));
-        Assert.Null(iGUIRoot.getTexturePsd("frame"));
+        Assert.Equal("Assets/iGUI/Files/snapFrame.png", iGUIRoot.getTexture("snapFrame").name);
+        Assert.Equal("Assets/iGUI/Files/frame.psd", iGUIRoot.getTexturePsd("frame").name);
     }
 }
