@@ -261,13 +261,13 @@ namespace iGUI
             eventHandlers.Clear();
             foreach (string eventName in getEventNames())
             {
-                MethodInfo handler = codeType.GetMethod(name + "_" + eventName, new Type[] { typeof(iGUIElement) });
+                MethodInfo handler = codeType?.GetMethod(name + "_" + eventName, new Type[] { typeof(iGUIElement) });
                 if (handler != null)
                 {
                     eventHandlers[eventName] = handler;
                 }
             }
-            FieldInfo field = codeType.GetField(name);
+            FieldInfo field = codeType?.GetField(name);
             if (field != null)
             {
                 field.SetValue(root.codeComponentRuntime, this);

@@ -965,9 +965,10 @@ namespace iGUI
             if (Application.isPlaying)
             {
                 // Stores this root in the public field of the code class named after the root's
-                // variableName in camel case.
-                FieldInfo f = codeType.GetField(iGUIElement.getCamelCase(variableName));
-                if (f != null)
+                // variableName in camel case, where the class and its component are there; the
+                // first run's initEvents sets it again once they are.
+                FieldInfo f = codeType?.GetField(iGUIElement.getCamelCase(variableName));
+                if (f != null && codeComponentRuntime != null)
                 {
                     f.SetValue(codeComponentRuntime, this);
                 }

@@ -65,6 +65,7 @@ public class RuleTests
         Object.DestroyImmediate(Scene.code(root));
         Host.Frame();
 
+        Assert.Empty(Host.errors);
         Assert.True(root.isFirstRun);
         Assert.Empty(Scene.drawn("Title"));
     }

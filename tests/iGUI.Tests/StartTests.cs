@@ -39,6 +39,21 @@ public class StartTests
     }
 
     [Fact]
+    public void aRootWithoutACodeClassStartsAndDraws()
+    {
+        iGUIRoot root = Scene.root();
+        root.codeFilePath = "Assets/iGUICode_Nowhere.cs";
+        UnityEngine.Object.DestroyImmediate(Scene.code(root));
+        Scene.add<iGUILabel>(root, "title", new Rect(0f, 0f, 100f, 50f), "Title");
+
+        Host.Frame();
+
+        Assert.Empty(Host.errors);
+        Assert.Equal("box", root.tipStyle.name);
+        Assert.NotEmpty(Scene.drawn("Title"));
+    }
+
+    [Fact]
     public void unknownDpiReadsAs150AndNoRuleKeepsTheScale()
     {
         iGUIRoot root = Scene.root();
