@@ -640,12 +640,12 @@ namespace iGUI
                     // When the manual code file has changed, components whose type name starts
                     // with "iGUICode_" are removed and the class named after the new file is
                     // added. lastManualCodeFile makes this happen once per change.
-                    MonoBehaviour[] m = instance.GetComponents<MonoBehaviour>();
-                    foreach (MonoBehaviour mm in m)
+                    MonoBehaviour[] behaviours = instance.GetComponents<MonoBehaviour>();
+                    foreach (MonoBehaviour behaviour in behaviours)
                     {
-                        if (mm.GetType().Name.StartsWith("iGUICode_"))
+                        if (behaviour.GetType().Name.StartsWith("iGUICode_"))
                         {
-                            DestroyImmediate(mm);
+                            DestroyImmediate(behaviour);
                         }
                     }
                     instance.codeFilePath = _getCodeFilePath();
@@ -765,12 +765,12 @@ namespace iGUI
             iGUIRoot[] roots = FindObjectsOfType(typeof(iGUIRoot)) as iGUIRoot[];
             rootCount = roots.Length;
             idMap.Clear();
-            iGUIRoot aroot = null;
+            iGUIRoot duplicateRoot = null;
             foreach (iGUIRoot r in roots)
             {
                 if (idMap.ContainsKey(r.rootId))
                 {
-                    aroot = r;
+                    duplicateRoot = r;
                 }
                 else
                 {
@@ -782,10 +782,10 @@ namespace iGUI
                     maxRootId = r.rootId;
                 }
             }
-            if (aroot != null)
+            if (duplicateRoot != null)
             {
                 maxRootId++;
-                aroot.rootId = maxRootId;
+                duplicateRoot.rootId = maxRootId;
                 fillMaxRootId();
             }
         }
@@ -859,25 +859,25 @@ namespace iGUI
             // when there is none. It is hidden and not saved with the scene.
             if (emptySkin == null)
             {
-                GUIStyle bytes = new GUIStyle();
+                GUIStyle zeroSizeStyle = new GUIStyle();
                 // Every scrollbar part gets zero fixed sizes.
-                bytes.fixedHeight = 0;
-                bytes.fixedWidth = 0;
+                zeroSizeStyle.fixedHeight = 0;
+                zeroSizeStyle.fixedWidth = 0;
                 emptySkin = ScriptableObject.CreateInstance<GUISkin>();
                 emptySkin.hideFlags = HideFlags.HideAndDontSave;
                 if (skin != null)
                 {
                     emptySkin.scrollView = new GUIStyle(skin.scrollView);
                 }
-                emptySkin.verticalScrollbar = new GUIStyle(bytes);
-                emptySkin.verticalScrollbarDownButton = new GUIStyle(bytes);
-                emptySkin.verticalScrollbarUpButton = new GUIStyle(bytes);
-                emptySkin.verticalScrollbarThumb = new GUIStyle(bytes);
+                emptySkin.verticalScrollbar = new GUIStyle(zeroSizeStyle);
+                emptySkin.verticalScrollbarDownButton = new GUIStyle(zeroSizeStyle);
+                emptySkin.verticalScrollbarUpButton = new GUIStyle(zeroSizeStyle);
+                emptySkin.verticalScrollbarThumb = new GUIStyle(zeroSizeStyle);
 
-                emptySkin.horizontalScrollbar = new GUIStyle(bytes);
-                emptySkin.horizontalScrollbarLeftButton = new GUIStyle(bytes);
-                emptySkin.horizontalScrollbarRightButton = new GUIStyle(bytes);
-                emptySkin.horizontalScrollbarThumb = new GUIStyle(bytes);
+                emptySkin.horizontalScrollbar = new GUIStyle(zeroSizeStyle);
+                emptySkin.horizontalScrollbarLeftButton = new GUIStyle(zeroSizeStyle);
+                emptySkin.horizontalScrollbarRightButton = new GUIStyle(zeroSizeStyle);
+                emptySkin.horizontalScrollbarThumb = new GUIStyle(zeroSizeStyle);
             }
             // instance must be set before codeComponentRuntime, which finds the component through
             // instance.
@@ -1473,8 +1473,8 @@ namespace iGUI
                         // two bands (a corner) resizes both edges. Example: rect (100, 100, 200,
                         // 50) shrunk 5 from the top becomes (100, 105, 200, 45), so y 102 lies in
                         // the top band.
-                        Rect shinkForVericalResizal = shrinkRect(elemAbsoluteRect, 5, 0, 0, 0);
-                        if (!shinkForVericalResizal.Contains(e.mousePosition))
+                        Rect shrinkForVerticalResizal = shrinkRect(elemAbsoluteRect, 5, 0, 0, 0);
+                        if (!shrinkForVerticalResizal.Contains(e.mousePosition))
                         {
                             top = true;
                         }
@@ -1483,8 +1483,8 @@ namespace iGUI
                         {
                             left = true;
                         }
-                        Rect shinkForVericalResizalFromBottom = shrinkRect(elemAbsoluteRect, 0, 0, 5, 0);
-                        if (!shinkForVericalResizalFromBottom.Contains(e.mousePosition))
+                        Rect shrinkForVerticalResizalFromBottom = shrinkRect(elemAbsoluteRect, 0, 0, 5, 0);
+                        if (!shrinkForVerticalResizalFromBottom.Contains(e.mousePosition))
                         {
                             bottom = true;
                         }
@@ -3634,10 +3634,10 @@ namespace iGUI
             {
                 // Reads the TextEditor state of the control that has keyboard focus. Any failure
                 // returns "".
-                TextEditor obj = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
-                if(obj != null)
+                TextEditor editor = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
+                if(editor != null)
                 {
-                    return obj.SelectedText;
+                    return editor.SelectedText;
                 }
             }
             catch
@@ -3652,10 +3652,10 @@ namespace iGUI
         {
             try
             {
-                TextEditor obj = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
-                if(obj != null)
+                TextEditor editor = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
+                if(editor != null)
                 {
-                    obj.MoveRight();
+                    editor.MoveRight();
                 }
             }
             catch
@@ -3669,10 +3669,10 @@ namespace iGUI
             // when x passes it. Example: from 0 toward 10 at speed 5, deltaTime 0.1 gives 5, while
             // deltaTime 0.3 would reach 15 and so returns 10. Only the x axis is checked for
             // overshoot.
-            Vector2 E = targetValue - currentValue;
-            float time = speed * instance.deltaTime;
-            currentValue += E * time;
-            if (Mathf.Sign(E.x) != Mathf.Sign(targetValue.x - currentValue.x))
+            Vector2 remaining = targetValue - currentValue;
+            float fraction = speed * instance.deltaTime;
+            currentValue += remaining * fraction;
+            if (Mathf.Sign(remaining.x) != Mathf.Sign(targetValue.x - currentValue.x))
             {
                 currentValue = targetValue;
             }
@@ -3681,7 +3681,7 @@ namespace iGUI
 
         static internal string getiGUIFolder()
         {
-            string str;
+            string folder;
             try
             {
                 if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
@@ -3689,7 +3689,7 @@ namespace iGUI
                     string path = typeof(iGUIRoot).Assembly.CodeBase.Replace("file:///" + Application.dataPath + "/", "");
                     string[] path_folders = path.Split(new string[] { "/Runtime/" }, StringSplitOptions.None);
                     path = path_folders[0];
-                    str = path;
+                    folder = path;
                 }
                 else
                 {
@@ -3699,16 +3699,16 @@ namespace iGUI
                     string path = typeof(iGUIRoot).Assembly.Location.Replace(Application.dataPath, "");
                     path = path.Replace("/Runtime/iGUI.dll", "");
                     path = path.Substring(1);
-                    str = path;
+                    folder = path;
                 }
             }
             catch
             {
                 // Any failure falls back to "iGUI".
-                str = "iGUI";
+                folder = "iGUI";
             }
 
-            return str;
+            return folder;
         }
         public void _loadLevel(string name)
         {
