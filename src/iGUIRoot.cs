@@ -885,8 +885,8 @@ namespace iGUI
             root = this;
             // Caches the code component and type for this root before iGUIElement.targetAssembly
             // is cleared.
-            Component c_ = codeComponentRuntime;
-            System.Type type = codeTypeRuntime;
+            _ = codeComponentRuntime;
+            _ = codeTypeRuntime;
             iGUIElement.targetAssembly = null;
             fillCodeFilePath();
 
@@ -1499,11 +1499,11 @@ namespace iGUI
                             // Top with left, or bottom with right, gives one diagonal cursor, and
                             // the opposite pairs give the other. A single band gives a straight
                             // resize cursor.
-                            if (top && left != false || bottom && right != false)
+                            if (top && left || bottom && right)
                             {
                                 cursor = iGUIMouseCursor.ResizeUpLeft;
                             }
-                            else if (top && right != false || bottom && left != false)
+                            else if (top && right || bottom && left)
                             {
                                 cursor = iGUIMouseCursor.ResizeUpRight;
                             }
@@ -2824,7 +2824,7 @@ namespace iGUI
             {
                 verticalCollide = true ;
             }
-            return horizontalCollide ? verticalCollide : false;
+            return horizontalCollide && verticalCollide;
         }
 
 
@@ -3295,7 +3295,7 @@ namespace iGUI
             // inside the block, so ids repeat after 1000 calls. windowId starts at -1, so the
             // first id is rootId * 1000.
             windowId++;
-            return (((windowId % 1000) + (rootId * 1000)));
+            return windowId % 1000 + rootId * 1000;
         }
 
         [SerializeField][HideInInspector]
@@ -3634,7 +3634,7 @@ namespace iGUI
             {
                 // Reads the TextEditor state of the control that has keyboard focus. Any failure
                 // returns "".
-                TextEditor editor = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
+                TextEditor editor = (TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl);
                 if(editor != null)
                 {
                     return editor.SelectedText;
@@ -3652,7 +3652,7 @@ namespace iGUI
         {
             try
             {
-                TextEditor editor = ((TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl));
+                TextEditor editor = (TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl);
                 if(editor != null)
                 {
                     editor.MoveRight();
@@ -3688,8 +3688,7 @@ namespace iGUI
                 {
                     string path = typeof(iGUIRoot).Assembly.CodeBase.Replace("file:///" + Application.dataPath + "/", "");
                     string[] path_folders = path.Split(new string[] { "/Runtime/" }, StringSplitOptions.None);
-                    path = path_folders[0];
-                    folder = path;
+                    folder = path_folders[0];
                 }
                 else
                 {
@@ -3698,8 +3697,7 @@ namespace iGUI
                     // the first character gives "Plugins/iGUI".
                     string path = typeof(iGUIRoot).Assembly.Location.Replace(Application.dataPath, "");
                     path = path.Replace("/Runtime/iGUI.dll", "");
-                    path = path.Substring(1);
-                    folder = path;
+                    folder = path.Substring(1);
                 }
             }
             catch
