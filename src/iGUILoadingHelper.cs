@@ -18,7 +18,7 @@ namespace iGUI
         static float backgroundOpacity;
 
         /// <summary>
-        /// Shows the display; backgroundOpacity is the opacity of the backdrop.
+        /// Shows the display; opacity is the opacity of the backdrop.
         /// </summary>
         public static void showLoading(iGUILoading type, float opacity)
         {

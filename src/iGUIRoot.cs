@@ -2238,7 +2238,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Clamp the specific rectange into the visispaceble area of the screen horizontally.
+        /// Clamp the specific rectangle into the visible area of the screen horizontally.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <returns>Returns the re-written rectangle.</returns>
@@ -2259,7 +2259,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Clamp the specific rectange into the visispaceble area of the screen vertically.
+        /// Clamp the specific rectangle into the visible area of the screen vertically.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <returns>Returns the re-written rectangle.</returns>
@@ -2276,7 +2276,7 @@ namespace iGUI
             return sourceRect;
         }
         /// <summary>
-        /// Clamp the specific rectange into the visispaceble area of the screen.
+        /// Clamp the specific rectangle into the visible area of the screen.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <returns>Returns the re-written rectangle.</returns>
@@ -2291,7 +2291,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Clamp the specific rectange into the visispaceble area of the screen, horizontally, with given screen padding.
+        /// Clamp the specific rectangle into the visible area of the screen, horizontally, with given screen padding.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <param name="screenPadding">Desired padding.</param>
@@ -2313,7 +2313,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Clamp the specific rectange into the visispaceble area of the screen, vertically, with given screen padding.
+        /// Clamp the specific rectangle into the visible area of the screen, vertically, with given screen padding.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <param name="screenPadding">Desired padding.</param>
@@ -2332,7 +2332,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Clamp the specified sourceRect into the visispaceble area of the screen with given screen padding.
+        /// Clamp the specified sourceRect into the visible area of the screen with given screen padding.
         /// </summary>
         /// <param name="sourceRect">Any rectangle.</param>
         /// <param name="screenPadding">Desired padding.</param>
@@ -2343,7 +2343,7 @@ namespace iGUI
         }
 
         /// <summary>
-        /// Determines if the supplied screenspace rect exceeds the visisble space on the top.
+        /// Determines if the supplied screenspace rect exceeds the visible space on the top.
         /// </summary>
         /// <returns><c>true</c> if is rect top out of screen the specified sourceRect screenPadding; otherwise, <c>false</c>.</returns>
         /// <param name="sourceRect">Source screen space rectangle.</param>
@@ -3449,7 +3449,7 @@ namespace iGUI
             }
         }
         /// <summary>
-        /// Gives the <i>Mmobile Keyboard Done</i> value.
+        /// Gives the <i>Mobile Keyboard Done</i> value.
         /// </summary>
         /// <value><c>true</c> if this instance is done; otherwise, <c>false</c>.</value>
         public static bool isiPhoneKeyboardDone
